@@ -1,0 +1,122 @@
+using System;
+using System.Diagnostics;
+using System.Net;
+using System.ServiceModel;
+
+using RenneRel.Api.P8Addin.Connection;
+using RenneRel.Diagnostics;
+using RenneRel.Tools.P8Addin.Connection.Internals;
+using RenneRel.Tools.P8Addin.Connection.P8AddinUserIdServiceReference;
+
+namespace RenneRel.Tools.P8Addin.Connection
+{
+    /// <summary>
+    /// Wraps a WCF client for the user identifier service; failures come back as invalid results,
+    /// never as exceptions.
+    /// </summary>
+    public class P8AddinUserIdServiceConnection : IP8AddinUserIdServiceConnection
+    {
+        private P8AddinUserIdServiceClient _p8UserIdService;
+
+        public P8AddinUserIdServiceConnection()
+        {
+          RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType().DeclaringType);
+          
+          _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+          // One minute per call, set only for clients built by this constructor.
+          _p8UserIdService.InnerChannel.OperationTimeout = new TimeSpan(0, 1, 0);
+        }
+
+        public P8AddinUserIdServiceConnection(string url, IWebProxy proxy)
+        {
+              // The message names the session service although this class uses the user identifier
+              // service setting.
+              if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinSessionIdService cannot be empty.\nPlease check your settings file.");
+
+           var p8UserIdService = getP8AddinUserIdService(url, proxy);
+
+            _p8UserIdService = p8UserIdService;
+        }
+
+        private P8AddinUserIdServiceClient getP8AddinUserIdService(string url, IWebProxy proxy)
+        {
+            var config = new P8AddinWCFConfigurationTool();
+            var binding = config.GetServiceExtendedBinding(proxy);
+            var endpoint = config.GetEndpointAddress(url);
+            var P8AddinUserIdService = new P8AddinUserIdServiceClient(binding, endpoint);
+            config.InitializeServiceClientCredentials(P8AddinUserIdService.ClientCredentials);
+
+            return P8AddinUserIdService;
+        }
+
+        public ServiceRequestResult<string> GetNewUserId(string data)
+        {
+            try
+            {
+                return new ServiceRequestResult<string>(_p8UserIdService.GetNewUserId(data));
+            }
+            catch (FaultException<ApplicationException> ex)
+            {
+                // GetNewUserId keeps the client if it is still Opened and rebuilds only otherwise,
+                // so a plain fault on a healthy channel reuses it.
+                bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
+                if (!IsAlive)
+                {
+                  _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                }
+
+                return ServiceRequestResult<string>.GetInvalid(ex.Message);
+            }
+            catch (FaultException ex)
+            {
+                bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
+                if (!IsAlive)
+                {
+                  _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                } 
+                // Logged after any rebuild, so the reason is still taken from the caught
+                // exception, not from the new client.
+                RenneRelLog.Error(ex.Reason.ToString());
+                return ServiceRequestResult<string>.GetInvalid(ex.Message);
+            }
+            catch (Exception ex)
+            {
+                bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
+                if (!IsAlive)
+                {
+                  _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                } 
+
+                return ServiceRequestResult<string>.GetInvalid(ex.Message);
+            }
+
+        }
+
+        public ServiceRequestResult<string> ValidateUserId(string data)
+        {
+            try
+            {
+                return new ServiceRequestResult<string>(_p8UserIdService.ValidateUserId(data));
+            }
+            catch (FaultException<ApplicationException> ex)
+            {
+                // Unlike GetNewUserId, every failure here rebuilds the client whatever its state.
+                _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+
+                return ServiceRequestResult<string>.GetInvalid(ex.Message);
+            }
+            catch (FaultException ex)
+            {
+                RenneRelLog.Error(ex.Reason.ToString());
+                _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                return ServiceRequestResult<string>.GetInvalid(ex.Message);
+            }
+            catch (Exception ex)
+            {
+                _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                return ServiceRequestResult<string>.GetInvalid(ex.Message);
+            }
+
+        }
+    }
+}

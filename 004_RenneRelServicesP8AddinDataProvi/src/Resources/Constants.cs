@@ -2,7 +2,7 @@
 
 #endregion
 
-namespace RenneRel.Services.P8Addin.DataProvider.Resources
+namespace RenneRel.Services.P8Addin.DataProvider.Properties
 {
     internal static class Constants
     {

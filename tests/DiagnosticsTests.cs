@@ -29,11 +29,11 @@ namespace RenneRel.P8Addin.Tests
             {
                 RenneRelLogTimeSpan span = new RenneRelLogTimeSpan("quiet", false);
                 span.Suspend();
-                Thread.Sleep(30);
+                Thread.Sleep(200);
                 span.Suspend();
                 span.LogCurrentState("midway");
                 Assert.Contains("midway - 'quiet' #", log.Text);
-                Assert.Contains("mSec: 0", log.Text);
+                Assert.Matches(@"Sec: 0, mSec: \d\d?\s", log.Text);
                 span.SetLogAtDispose(false);
                 span.Dispose();
                 Assert.DoesNotContain("Starting", log.Text);

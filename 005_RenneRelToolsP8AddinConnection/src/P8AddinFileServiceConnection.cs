@@ -22,7 +22,7 @@ namespace RenneRel.Tools.P8Addin.Connection
         {
               // StackTrace(1) skips this frame, so the log names the caller that chose the
               // parameterless constructor.
-              RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType().DeclaringType);
+              RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType());
 
             _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null);
             // One minute per call; this is set only here, so clients rebuilt after a failure or

@@ -20,7 +20,7 @@ namespace RenneRel.Tools.P8Addin.Connection
 
         public P8AddinUserIdServiceConnection()
         {
-          RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType().DeclaringType);
+          RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType());
           
           _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
           // One minute per call, set only for clients built by this constructor.
@@ -29,9 +29,7 @@ namespace RenneRel.Tools.P8Addin.Connection
 
         public P8AddinUserIdServiceConnection(string url, IWebProxy proxy)
         {
-              // The message names the session service although this class uses the user identifier
-              // service setting.
-              if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinSessionIdService cannot be empty.\nPlease check your settings file.");
+              if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinUserIdService cannot be empty.\nPlease check your settings file.");
 
            var p8UserIdService = getP8AddinUserIdService(url, proxy);
 

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 using System.Text;
+using System.Transactions;
 using Castle.ActiveRecord.Framework;
 using NHibernate;
 using NHibernate.Cfg;
@@ -64,6 +65,9 @@ namespace Quadato.Core.DataBase
         {
             try
             {
+                // An ambient transaction, such as the one the hosted services run in under Mono, would
+                // take the connection and leave this session's own transaction unable to begin.
+                using (new TransactionScope(TransactionScopeOption.Suppress))
                 using (ISession session = sessionFactory.OpenSession())
                 using (ITransaction transaction = session.BeginTransaction())
                 {

@@ -47,28 +47,23 @@ namespace RenneRel.Tools.P8Addin.Connection
 
         public ServiceRequestResult<string> GetNewSessionId(byte[] userData)
         {
-            try
-            {
-                return new ServiceRequestResult<string>(_p8SessionIdService.GetNewSessionId(userData));
-            }
-            catch (FaultException ex)
-            {
-                RenneRelLog.Error(ex.Reason.ToString());
-                _p8SessionIdService = getP8AddinSessionIdService(ServiceSettings.AddinSessionServiceURL, null);
-                return ServiceRequestResult<string>.GetInvalid(ex.Message);
-            }
-            catch (Exception ex)
-            {
-                _p8SessionIdService = getP8AddinSessionIdService(ServiceSettings.AddinSessionServiceURL, null);
-                return ServiceRequestResult<string>.GetInvalid(ex.Message);
-            }
+            return request(() => _p8SessionIdService.GetNewSessionId(userData));
         }
 
         public ServiceRequestResult<string> ValidateSessionId(byte[] userData)
         {
+            return request(() => _p8SessionIdService.ValidateSessionId(userData));
+        }
+
+        /// <summary>
+        /// Any failure rebuilds the client from the settings address and returns the message as an
+        /// invalid result.
+        /// </summary>
+        private ServiceRequestResult<string> request(Func<string> call)
+        {
             try
             {
-                return new ServiceRequestResult<string>(_p8SessionIdService.ValidateSessionId(userData));
+                return new ServiceRequestResult<string>(call());
             }
             catch (FaultException ex)
             {

@@ -37,6 +37,8 @@ namespace RenneRel.P8Addin.Tests
         public void UserIdConnectionRegistersAndValidates()
         {
             P8AddinUserIdServiceConnection connection = new P8AddinUserIdServiceConnection(BASE_ADDRESS + "P8AddinUserIdService", null);
+            // A refused call rebuilds the client, which must keep the connection's own address.
+            Assert.False(connection.ValidateUserId(Caller.ForServer.Encrypt(Guid.NewGuid().ToString())).IsValid);
             ServiceRequestResult<string> newUserId = connection.GetNewUserId(Caller.PublicKeyRequest());
             Assert.True(newUserId.IsValid);
             string userId = Caller.Own.DecryptToString(newUserId.Result);
@@ -63,6 +65,7 @@ namespace RenneRel.P8Addin.Tests
             DataBaseTests.AddConfiguration(P8AddinUser.FindByUserId(new Guid(userId)), "8", true);
             byte[] content = Caller.WriteMacroFile("8");
             P8AddinFileServiceConnection connection = new P8AddinFileServiceConnection(BASE_ADDRESS + "P8AddinFileService", null);
+            Assert.False(connection.GetMacroFile(Caller.FileRequest(userId, "P8Macro_0")).IsValid);
 
             IConfigurationInfoWebContract configuration = connection.GetConfigurations(Caller.ForServer.Encrypt(userId)).Result.Single();
             Assert.Equal("8", configuration.IdForP8);
@@ -82,6 +85,7 @@ namespace RenneRel.P8Addin.Tests
             string userId = register();
             DataBaseTests.AddConfiguration(P8AddinUser.FindByUserId(new Guid(userId)), "9", true);
             P8AddinCableVerificationServiceConnection connection = new P8AddinCableVerificationServiceConnection(BASE_ADDRESS + "P8AddinCableVerificationService", null);
+            Assert.False(connection.GetCableConfigurationDescriptor(Caller.DescriptorRequest(userId, "0")).IsValid);
 
             ServiceRequestResult<string> result = connection.GetCableConfigurationDescriptor(Caller.DescriptorRequest(userId, "9"));
 
@@ -97,6 +101,7 @@ namespace RenneRel.P8Addin.Tests
             ServiceRequestResult<string> refused = connection.GetNewSessionId(Caller.SessionRequest(Guid.NewGuid().ToString(), null));
             Assert.False(refused.IsValid);
             Assert.Equal("Validation of the userId failed.", refused.ErrorMessage);
+            Assert.True(connection.GetNewSessionId(Caller.SessionRequest(register(), null)).IsValid);
 
             ServiceRequestResult<IConfigurationInfoWebContract[]> unreachable =
                 new P8AddinFileServiceConnection("http://localhost:1/P8AddinFileService", null).GetConfigurations("x");

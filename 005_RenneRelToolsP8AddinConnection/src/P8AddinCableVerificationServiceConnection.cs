@@ -17,13 +17,17 @@ namespace RenneRel.Tools.P8Addin.Connection
     public class P8AddinCableVerificationServiceConnection : IP8AddinCableVerificationServiceConnection
     {
         private P8AddinCableVerificationServiceClient _p8CableVerificationService;
+        private readonly string _url;
+        private readonly IWebProxy _proxy;
 
         public P8AddinCableVerificationServiceConnection()
         {
             RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType());
 
-            _p8CableVerificationService = getP8AddinCableVerificationService(ServiceSettings.AddinCableVerificationServiceURL, null);
-            // One minute per call, set only for clients built by this constructor.
+            _url = ServiceSettings.AddinCableVerificationServiceURL;
+            _p8CableVerificationService = getP8AddinCableVerificationService(_url, null);
+            // One minute per call, set only for clients built by this constructor and the ones
+            // rebuilt from them.
             _p8CableVerificationService.InnerChannel.OperationTimeout = new TimeSpan(0, 1, 0);
         }
 
@@ -31,6 +35,8 @@ namespace RenneRel.Tools.P8Addin.Connection
         {
             if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinCableVerificationService cannot be empty.\nPlease check your settings file.");
 
+            _url = url;
+            _proxy = proxy;
             _p8CableVerificationService = getP8AddinCableVerificationService(url, proxy);
         }
 
@@ -41,6 +47,12 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var p8AddinCableVerificationService = new P8AddinCableVerificationServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(p8AddinCableVerificationService.ClientCredentials);
+            // A rebuilt client takes over the call timeout of the one it replaces, which is aborted.
+            if (_p8CableVerificationService != null)
+            {
+                p8AddinCableVerificationService.InnerChannel.OperationTimeout = _p8CableVerificationService.InnerChannel.OperationTimeout;
+                _p8CableVerificationService.Abort();
+            }
 
             return p8AddinCableVerificationService;
         }
@@ -54,12 +66,12 @@ namespace RenneRel.Tools.P8Addin.Connection
             catch (FaultException ex)
             {
                 RenneRelLog.Error(ex.Reason.ToString());
-                _p8CableVerificationService = getP8AddinCableVerificationService(ServiceSettings.AddinCableVerificationServiceURL, null);
+                _p8CableVerificationService = getP8AddinCableVerificationService(_url, _proxy);
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
             catch (Exception ex)
             {
-                _p8CableVerificationService = getP8AddinCableVerificationService(ServiceSettings.AddinCableVerificationServiceURL, null);
+                _p8CableVerificationService = getP8AddinCableVerificationService(_url, _proxy);
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
         }

@@ -17,6 +17,8 @@ namespace RenneRel.Tools.P8Addin.Connection
     public class P8AddinFileServiceConnection : IP8AddinFileServiceConnection
     {
         private P8AddinFileServiceClient _p8AddinFileService;
+        private readonly string _url;
+        private readonly IWebProxy _proxy;
 
         public P8AddinFileServiceConnection()
         {
@@ -24,9 +26,10 @@ namespace RenneRel.Tools.P8Addin.Connection
               // parameterless constructor.
               RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType());
 
-            _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null);
-            // One minute per call; this is set only here, so clients rebuilt after a failure or
-            // created by the other constructor keep the binding's defaults.
+            _url = ServiceSettings.AddinFileServiceURL;
+            _p8AddinFileService = getP8AddinFileService(_url, null);
+            // One minute per call; this is set only here, so clients created by the other
+            // constructor keep the binding's defaults. A rebuilt client takes over its timeout.
             _p8AddinFileService.InnerChannel.OperationTimeout = new TimeSpan(0, 1, 0);
 
 
@@ -37,13 +40,16 @@ namespace RenneRel.Tools.P8Addin.Connection
               // Fails early on a null or empty address, before any binding or client is built.
               if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinFileService cannot be empty.\nPlease check your settings file.");
 
+           _url = url;
+           _proxy = proxy;
            var p8AddinFileService = getP8AddinFileService(url, proxy);
 
             _p8AddinFileService = p8AddinFileService;
         }
 
         /// <summary>
-        /// Builds a new client each time it is called; the client it replaces is not closed here.
+        /// Builds a new client each time it is called; the client it replaces hands on its call
+        /// timeout and is aborted here.
         /// </summary>
         private P8AddinFileServiceClient getP8AddinFileService(string url, IWebProxy proxy)
         {
@@ -52,6 +58,11 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var P8AddinFileService = new P8AddinFileServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(P8AddinFileService.ClientCredentials);
+            if (_p8AddinFileService != null)
+            {
+                P8AddinFileService.InnerChannel.OperationTimeout = _p8AddinFileService.InnerChannel.OperationTimeout;
+                _p8AddinFileService.Abort();
+            }
 
             return P8AddinFileService;
         }
@@ -66,21 +77,20 @@ namespace RenneRel.Tools.P8Addin.Connection
             }
             catch (FaultException<ApplicationException> ex)
             {
-                // After a failure the client is rebuilt from the settings address with no proxy,
-                // even if it was built from a different url and proxy.
-                _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null);
+                // After a failure the client is rebuilt from the url and proxy it was built from.
+                _p8AddinFileService = getP8AddinFileService(_url, _proxy);
                 return ServiceRequestResult<IConfigurationInfoWebContract[]>.GetInvalid(ex.Message);
             }
             catch (FaultException ex)
             {
-                _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null); 
+                _p8AddinFileService = getP8AddinFileService(_url, _proxy); 
                 // Only this handler logs the fault reason; the other two just return the message.
                 RenneRelLog.Error(ex.Reason.ToString());
                 return ServiceRequestResult<IConfigurationInfoWebContract[]>.GetInvalid(ex.Message);
             }
             catch (Exception ex)
             {
-                _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null); 
+                _p8AddinFileService = getP8AddinFileService(_url, _proxy); 
                 return ServiceRequestResult<IConfigurationInfoWebContract[]>.GetInvalid(ex.Message);
             }
         }
@@ -95,19 +105,19 @@ namespace RenneRel.Tools.P8Addin.Connection
             }
             catch (FaultException<ApplicationException> ex)
             {
-                _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null);
+                _p8AddinFileService = getP8AddinFileService(_url, _proxy);
 
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
             catch (FaultException ex)
             {
-                _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null);
+                _p8AddinFileService = getP8AddinFileService(_url, _proxy);
 
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
             catch (Exception ex)
             {
-                _p8AddinFileService = getP8AddinFileService(ServiceSettings.AddinFileServiceURL, null);
+                _p8AddinFileService = getP8AddinFileService(_url, _proxy);
 
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }

@@ -17,13 +17,17 @@ namespace RenneRel.Tools.P8Addin.Connection
     public class P8AddinSessionIdServiceConnection : IP8AddinSessionIdServiceConnection
     {
         private P8AddinSessionIdServiceClient _p8SessionIdService;
+        private readonly string _url;
+        private readonly IWebProxy _proxy;
 
         public P8AddinSessionIdServiceConnection()
         {
             RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType());
 
-            _p8SessionIdService = getP8AddinSessionIdService(ServiceSettings.AddinSessionServiceURL, null);
-            // One minute per call, set only for clients built by this constructor.
+            _url = ServiceSettings.AddinSessionServiceURL;
+            _p8SessionIdService = getP8AddinSessionIdService(_url, null);
+            // One minute per call, set only for clients built by this constructor and the ones
+            // rebuilt from them.
             _p8SessionIdService.InnerChannel.OperationTimeout = new TimeSpan(0, 1, 0);
         }
 
@@ -31,6 +35,8 @@ namespace RenneRel.Tools.P8Addin.Connection
         {
             if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinSessionIdService cannot be empty.\nPlease check your settings file.");
 
+            _url = url;
+            _proxy = proxy;
             _p8SessionIdService = getP8AddinSessionIdService(url, proxy);
         }
 
@@ -41,6 +47,12 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var p8AddinSessionIdService = new P8AddinSessionIdServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(p8AddinSessionIdService.ClientCredentials);
+            // A rebuilt client takes over the call timeout of the one it replaces, which is aborted.
+            if (_p8SessionIdService != null)
+            {
+                p8AddinSessionIdService.InnerChannel.OperationTimeout = _p8SessionIdService.InnerChannel.OperationTimeout;
+                _p8SessionIdService.Abort();
+            }
 
             return p8AddinSessionIdService;
         }
@@ -56,8 +68,8 @@ namespace RenneRel.Tools.P8Addin.Connection
         }
 
         /// <summary>
-        /// Any failure rebuilds the client from the settings address and returns the message as an
-        /// invalid result.
+        /// Any failure rebuilds the client from the connection's url and proxy and returns the
+        /// message as an invalid result.
         /// </summary>
         private ServiceRequestResult<string> request(Func<string> call)
         {
@@ -68,12 +80,12 @@ namespace RenneRel.Tools.P8Addin.Connection
             catch (FaultException ex)
             {
                 RenneRelLog.Error(ex.Reason.ToString());
-                _p8SessionIdService = getP8AddinSessionIdService(ServiceSettings.AddinSessionServiceURL, null);
+                _p8SessionIdService = getP8AddinSessionIdService(_url, _proxy);
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
             catch (Exception ex)
             {
-                _p8SessionIdService = getP8AddinSessionIdService(ServiceSettings.AddinSessionServiceURL, null);
+                _p8SessionIdService = getP8AddinSessionIdService(_url, _proxy);
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
         }

@@ -17,13 +17,17 @@ namespace RenneRel.Tools.P8Addin.Connection
     public class P8AddinUserIdServiceConnection : IP8AddinUserIdServiceConnection
     {
         private P8AddinUserIdServiceClient _p8UserIdService;
+        private readonly string _url;
+        private readonly IWebProxy _proxy;
 
         public P8AddinUserIdServiceConnection()
         {
           RenneRelLog.ForLocation(new StackTrace(1), "Default constructor of '{0}' is used.", GetType());
           
-          _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
-          // One minute per call, set only for clients built by this constructor.
+          _url = ServiceSettings.AddinUserServiceURL;
+          _p8UserIdService = getP8AddinUserIdService(_url, null);
+          // One minute per call, set only for clients built by this constructor and the ones
+          // rebuilt from them.
           _p8UserIdService.InnerChannel.OperationTimeout = new TimeSpan(0, 1, 0);
         }
 
@@ -31,6 +35,8 @@ namespace RenneRel.Tools.P8Addin.Connection
         {
               if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Url address for P8AddinUserIdService cannot be empty.\nPlease check your settings file.");
 
+           _url = url;
+           _proxy = proxy;
            var p8UserIdService = getP8AddinUserIdService(url, proxy);
 
             _p8UserIdService = p8UserIdService;
@@ -43,6 +49,12 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var P8AddinUserIdService = new P8AddinUserIdServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(P8AddinUserIdService.ClientCredentials);
+            // A rebuilt client takes over the call timeout of the one it replaces, which is aborted.
+            if (_p8UserIdService != null)
+            {
+                P8AddinUserIdService.InnerChannel.OperationTimeout = _p8UserIdService.InnerChannel.OperationTimeout;
+                _p8UserIdService.Abort();
+            }
 
             return P8AddinUserIdService;
         }
@@ -60,7 +72,7 @@ namespace RenneRel.Tools.P8Addin.Connection
                 bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
                 if (!IsAlive)
                 {
-                  _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                  _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 }
 
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
@@ -70,7 +82,7 @@ namespace RenneRel.Tools.P8Addin.Connection
                 bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
                 if (!IsAlive)
                 {
-                  _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                  _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 } 
                 // Logged after any rebuild, so the reason is still taken from the caught
                 // exception, not from the new client.
@@ -82,7 +94,7 @@ namespace RenneRel.Tools.P8Addin.Connection
                 bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
                 if (!IsAlive)
                 {
-                  _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                  _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 } 
 
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
@@ -99,19 +111,19 @@ namespace RenneRel.Tools.P8Addin.Connection
             catch (FaultException<ApplicationException> ex)
             {
                 // Unlike GetNewUserId, every failure here rebuilds the client whatever its state.
-                _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
 
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
             catch (FaultException ex)
             {
                 RenneRelLog.Error(ex.Reason.ToString());
-                _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
             catch (Exception ex)
             {
-                _p8UserIdService = getP8AddinUserIdService(ServiceSettings.AddinUserServiceURL, null);
+                _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 return ServiceRequestResult<string>.GetInvalid(ex.Message);
             }
 

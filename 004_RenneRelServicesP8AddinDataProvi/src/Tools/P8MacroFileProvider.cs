@@ -14,22 +14,24 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
     internal static class P8MacroFileProvider
     {
         /// <summary>
-        /// Filled on the first call to getPlugEndingName and only read afterwards. It is keyed by
+        /// Filled on the first call to getPlugEndingName and only read afterwards; it is set only once
+        /// it is full, so concurrent requests never see or write a half-filled table. It is keyed by
         /// the numeric EndingType value.
         /// </summary>
-        private static Dictionary<int, string> PLUG_ENDING_NAMES;
+        private static volatile Dictionary<int, string> PLUG_ENDING_NAMES;
 
         private static string getPlugEndingName(PlugEnding plugEnding)
         {
             if (PLUG_ENDING_NAMES == null)
             {
-                PLUG_ENDING_NAMES = new Dictionary<int, string>();
-                PLUG_ENDING_NAMES[(int)EndingType.Signal] = "Signal";
-                PLUG_ENDING_NAMES[(int)EndingType.Power] = "Power";
-                PLUG_ENDING_NAMES[(int)EndingType.Rectangle] = "Rectangle";
-                PLUG_ENDING_NAMES[(int)EndingType.DSub] = "DSub";
-                PLUG_ENDING_NAMES[(int)EndingType.FreeWire] = "Free Wire";
-                PLUG_ENDING_NAMES[(int)EndingType.Crimp] = "PxC.Htp";
+                var plugEndingNames = new Dictionary<int, string>();
+                plugEndingNames[(int)EndingType.Signal] = "Signal";
+                plugEndingNames[(int)EndingType.Power] = "Power";
+                plugEndingNames[(int)EndingType.Rectangle] = "Rectangle";
+                plugEndingNames[(int)EndingType.DSub] = "DSub";
+                plugEndingNames[(int)EndingType.FreeWire] = "Free Wire";
+                plugEndingNames[(int)EndingType.Crimp] = "PxC.Htp";
+                PLUG_ENDING_NAMES = plugEndingNames;
             }
 
             // A missing ending returns "Unknown" as is, without CreateTemplateString.

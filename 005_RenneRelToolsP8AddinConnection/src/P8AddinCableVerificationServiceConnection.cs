@@ -47,12 +47,7 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var p8AddinCableVerificationService = new P8AddinCableVerificationServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(p8AddinCableVerificationService.ClientCredentials);
-            // A rebuilt client takes over the call timeout of the one it replaces, which is aborted.
-            if (_p8CableVerificationService != null)
-            {
-                p8AddinCableVerificationService.InnerChannel.OperationTimeout = _p8CableVerificationService.InnerChannel.OperationTimeout;
-                _p8CableVerificationService.Abort();
-            }
+            config.ReplaceServiceClient(_p8CableVerificationService, p8AddinCableVerificationService);
 
             return p8AddinCableVerificationService;
         }

@@ -58,11 +58,7 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var P8AddinFileService = new P8AddinFileServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(P8AddinFileService.ClientCredentials);
-            if (_p8AddinFileService != null)
-            {
-                P8AddinFileService.InnerChannel.OperationTimeout = _p8AddinFileService.InnerChannel.OperationTimeout;
-                _p8AddinFileService.Abort();
-            }
+            config.ReplaceServiceClient(_p8AddinFileService, P8AddinFileService);
 
             return P8AddinFileService;
         }

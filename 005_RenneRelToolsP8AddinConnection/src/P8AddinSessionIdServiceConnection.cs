@@ -47,12 +47,7 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var p8AddinSessionIdService = new P8AddinSessionIdServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(p8AddinSessionIdService.ClientCredentials);
-            // A rebuilt client takes over the call timeout of the one it replaces, which is aborted.
-            if (_p8SessionIdService != null)
-            {
-                p8AddinSessionIdService.InnerChannel.OperationTimeout = _p8SessionIdService.InnerChannel.OperationTimeout;
-                _p8SessionIdService.Abort();
-            }
+            config.ReplaceServiceClient(_p8SessionIdService, p8AddinSessionIdService);
 
             return p8AddinSessionIdService;
         }

@@ -49,12 +49,7 @@ namespace RenneRel.Tools.P8Addin.Connection
             var endpoint = config.GetEndpointAddress(url);
             var P8AddinUserIdService = new P8AddinUserIdServiceClient(binding, endpoint);
             config.InitializeServiceClientCredentials(P8AddinUserIdService.ClientCredentials);
-            // A rebuilt client takes over the call timeout of the one it replaces, which is aborted.
-            if (_p8UserIdService != null)
-            {
-                P8AddinUserIdService.InnerChannel.OperationTimeout = _p8UserIdService.InnerChannel.OperationTimeout;
-                _p8UserIdService.Abort();
-            }
+            config.ReplaceServiceClient(_p8UserIdService, P8AddinUserIdService);
 
             return P8AddinUserIdService;
         }

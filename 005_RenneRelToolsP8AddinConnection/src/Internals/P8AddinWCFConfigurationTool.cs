@@ -176,6 +176,19 @@ namespace RenneRel.Tools.P8Addin.Connection.Internals
             return null;
         }
 
+        /// <summary>
+        /// Hands the call timeout of a replaced client on to the client that replaces it and
+        /// aborts the replaced one, so its channel does not stay open. A first client replaces none.
+        /// </summary>
+        public void ReplaceServiceClient<TChannel>(ClientBase<TChannel> replaced, ClientBase<TChannel> replacement) where TChannel : class
+        {
+            if (replaced == null)
+                return;
+
+            replacement.InnerChannel.OperationTimeout = replaced.InnerChannel.OperationTimeout;
+            replaced.Abort();
+        }
+
         public void InitializeServiceClientCredentials(ClientCredentials serviceCredentionals)
         {
             var defaultCredetionals = GetClientCredentials();

@@ -25,25 +25,25 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
             if (PLUG_ENDING_NAMES == null)
             {
                 var plugEndingNames = new Dictionary<int, string>();
-                plugEndingNames[(int)EndingType.Signal] = "Signal";
-                plugEndingNames[(int)EndingType.Power] = "Power";
-                plugEndingNames[(int)EndingType.Rectangle] = "Rectangle";
-                plugEndingNames[(int)EndingType.DSub] = "DSub";
-                plugEndingNames[(int)EndingType.FreeWire] = "Free Wire";
-                plugEndingNames[(int)EndingType.Crimp] = "PxC.Htp";
+                plugEndingNames[(int)EndingType.Signal] = KnownTemplateStrings.Signal;
+                plugEndingNames[(int)EndingType.Power] = KnownTemplateStrings.Power;
+                plugEndingNames[(int)EndingType.Rectangle] = KnownTemplateStrings.Rectangle;
+                plugEndingNames[(int)EndingType.DSub] = KnownTemplateStrings.DSub;
+                plugEndingNames[(int)EndingType.FreeWire] = KnownTemplateStrings.FreeWire;
+                plugEndingNames[(int)EndingType.Crimp] = KnownTemplateStrings.PxCHtp;
                 PLUG_ENDING_NAMES = plugEndingNames;
             }
 
             // A missing ending returns "Unknown" as is, without CreateTemplateString.
             if (plugEnding == null)
-                return "Unknown";
+                return KnownTemplateStrings.Unknown;
 
             int plugEndingType = plugEnding.EndingType;
             string endingTypeName = "";
             if (PLUG_ENDING_NAMES.ContainsKey(plugEndingType))
                 endingTypeName = PLUG_ENDING_NAMES[plugEndingType];
             else
-                endingTypeName = "Unknown Plug Type";
+                endingTypeName = KnownTemplateStrings.UnknownPlugType;
             // Both an unmapped type and a known one pass through CreateTemplateString.
             endingTypeName = TemplateStringFactory.CreateTemplateString(endingTypeName);
 
@@ -52,7 +52,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
             // type text is returned.
             int numInlets = plugEnding.PinPoleWireAssignments.Count;
             if (numInlets > 0)
-                return string.Format("{0} {1}-{2}", endingTypeName, numInlets, TemplateStringFactory.CreateTemplateString("Pin"));
+                return string.Format("{0} {1}-{2}", endingTypeName, numInlets, TemplateStringFactory.CreateTemplateString(KnownTemplateStrings.Pin));
 
             return endingTypeName;
         }
@@ -107,7 +107,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
         private static string createCableConfigurationName(P8AddinPlugConfiguration configuration)
         {
             CableInfo cableInfo = configuration.CableInfo;
-            string cableArticleNumber = cableInfo == null ? "Unknown" : cableInfo.ArticleNumber;
+            string cableArticleNumber = cableInfo == null ? KnownTemplateStrings.Unknown : cableInfo.ArticleNumber;
 
             string leftEndingName = getPlugEndingName(configuration.LeftEnding);
             string rightEndingName = getPlugEndingName(configuration.RightEnding);

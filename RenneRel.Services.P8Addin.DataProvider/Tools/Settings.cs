@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using RenneRel.Services.P8Addin.DataProvider.Properties;
 
 namespace RenneRel.Services.P8Addin.DataProvider.Tools
 {
@@ -13,7 +14,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
         {
             get
             {
-                string useInternalEncryption = ConfigurationManager.AppSettings["rennerel.p8addin.communication.use internal encryption"];
+                string useInternalEncryption = ConfigurationManager.AppSettings[Constants.CONFIG_KEY_USE_INTERNAL_ENCRYPTION];
                 return isYes(useInternalEncryption);
             }
         }
@@ -26,10 +27,10 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
         {
             get
             {
-                string generatedMacroDestinationPath = ConfigurationManager.AppSettings["rennerel.p8addin.location.generated.macro.destination"];
+                string generatedMacroDestinationPath = ConfigurationManager.AppSettings[Constants.CONFIG_KEY_GENERATED_MACRO_DESTINATION_PATH];
                 if (string.IsNullOrEmpty(generatedMacroDestinationPath))
                     throw new Exception(string.Format("The following setting is not present in the config file:\n\t{0}",
-                                                      "rennerel.p8addin.location.generated.macro.destination"));
+                                                      Constants.CONFIG_KEY_GENERATED_MACRO_DESTINATION_PATH));
                 return generatedMacroDestinationPath;
             }
         }
@@ -37,7 +38,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
         private static bool isYes(string value)
         {
             // A null value compares as unequal, so it yields false.
-            return String.Compare(value, "yes", StringComparison.OrdinalIgnoreCase)==0;
+            return String.Compare(value, Constants.CONFIG_VALUE_YES, StringComparison.OrdinalIgnoreCase)==0;
         }
     }
 }

@@ -38,15 +38,15 @@ namespace RenneRel.Tools.P8Addin.Connection.Internals
             result.Security.Message.EstablishSecurityContext = false;
             result.Security.Message.NegotiateServiceCredential = false;
 
-            // 2147483647 is Int32.MaxValue, so size and quota limits are effectively removed,
-            // which lets large macro data and configuration lists through.
-            result.MaxBufferPoolSize = 2147483647;
-            result.MaxReceivedMessageSize = 2147483647;
-            result.ReaderQuotas.MaxDepth = 2147483647;
-            result.ReaderQuotas.MaxArrayLength = 2147483647;
-            result.ReaderQuotas.MaxStringContentLength = 2147483647;
-            result.ReaderQuotas.MaxBytesPerRead = 2147483647;
-            result.ReaderQuotas.MaxNameTableCharCount = 2147483647;
+            // Int32.MaxValue effectively removes the size and quota limits, which lets large macro
+            // data and configuration lists through.
+            result.MaxBufferPoolSize = int.MaxValue;
+            result.MaxReceivedMessageSize = int.MaxValue;
+            result.ReaderQuotas.MaxDepth = int.MaxValue;
+            result.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            result.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+            result.ReaderQuotas.MaxBytesPerRead = int.MaxValue;
+            result.ReaderQuotas.MaxNameTableCharCount = int.MaxValue;
             // Opening may take up to 13 seconds, and sending or receiving up to 10; the connection
             // classes override the per-operation timeout with one minute.
             result.OpenTimeout = TimeSpan.FromSeconds(13);

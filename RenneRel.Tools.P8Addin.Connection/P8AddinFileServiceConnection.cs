@@ -42,9 +42,7 @@ namespace RenneRel.Tools.P8Addin.Connection
 
            _url = url;
            _proxy = proxy;
-           var p8AddinFileService = getP8AddinFileService(url, proxy);
-
-            _p8AddinFileService = p8AddinFileService;
+           _p8AddinFileService = getP8AddinFileService(url, proxy);
         }
 
         /// <summary>
@@ -56,11 +54,11 @@ namespace RenneRel.Tools.P8Addin.Connection
               var config = new P8AddinWCFConfigurationTool();
             var binding = config.GetServiceExtendedBinding(proxy);
             var endpoint = config.GetEndpointAddress(url);
-            var P8AddinFileService = new P8AddinFileServiceClient(binding, endpoint);
-            config.InitializeServiceClientCredentials(P8AddinFileService.ClientCredentials);
-            config.ReplaceServiceClient(_p8AddinFileService, P8AddinFileService);
+            var p8AddinFileService = new P8AddinFileServiceClient(binding, endpoint);
+            config.InitializeServiceClientCredentials(p8AddinFileService.ClientCredentials);
+            config.ReplaceServiceClient(_p8AddinFileService, p8AddinFileService);
 
-            return P8AddinFileService;
+            return p8AddinFileService;
         }
 
         public ServiceRequestResult<IConfigurationInfoWebContract[]> GetConfigurations(string userData)

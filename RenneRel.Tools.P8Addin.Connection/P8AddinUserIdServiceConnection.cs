@@ -37,9 +37,7 @@ namespace RenneRel.Tools.P8Addin.Connection
 
            _url = url;
            _proxy = proxy;
-           var p8UserIdService = getP8AddinUserIdService(url, proxy);
-
-            _p8UserIdService = p8UserIdService;
+           _p8UserIdService = getP8AddinUserIdService(url, proxy);
         }
 
         private P8AddinUserIdServiceClient getP8AddinUserIdService(string url, IWebProxy proxy)
@@ -47,11 +45,11 @@ namespace RenneRel.Tools.P8Addin.Connection
             var config = new P8AddinWCFConfigurationTool();
             var binding = config.GetServiceExtendedBinding(proxy);
             var endpoint = config.GetEndpointAddress(url);
-            var P8AddinUserIdService = new P8AddinUserIdServiceClient(binding, endpoint);
-            config.InitializeServiceClientCredentials(P8AddinUserIdService.ClientCredentials);
-            config.ReplaceServiceClient(_p8UserIdService, P8AddinUserIdService);
+            var p8AddinUserIdService = new P8AddinUserIdServiceClient(binding, endpoint);
+            config.InitializeServiceClientCredentials(p8AddinUserIdService.ClientCredentials);
+            config.ReplaceServiceClient(_p8UserIdService, p8AddinUserIdService);
 
-            return P8AddinUserIdService;
+            return p8AddinUserIdService;
         }
 
         public ServiceRequestResult<string> GetNewUserId(string data)
@@ -64,8 +62,8 @@ namespace RenneRel.Tools.P8Addin.Connection
             {
                 // GetNewUserId keeps the client if it is still Opened and rebuilds only otherwise,
                 // so a plain fault on a healthy channel reuses it.
-                bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
-                if (!IsAlive)
+                bool isAlive = _p8UserIdService.State == CommunicationState.Opened;
+                if (!isAlive)
                 {
                   _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 }
@@ -74,8 +72,8 @@ namespace RenneRel.Tools.P8Addin.Connection
             }
             catch (FaultException ex)
             {
-                bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
-                if (!IsAlive)
+                bool isAlive = _p8UserIdService.State == CommunicationState.Opened;
+                if (!isAlive)
                 {
                   _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 } 
@@ -86,8 +84,8 @@ namespace RenneRel.Tools.P8Addin.Connection
             }
             catch (Exception ex)
             {
-                bool IsAlive = _p8UserIdService.State == CommunicationState.Opened;
-                if (!IsAlive)
+                bool isAlive = _p8UserIdService.State == CommunicationState.Opened;
+                if (!isAlive)
                 {
                   _p8UserIdService = getP8AddinUserIdService(_url, _proxy);
                 } 

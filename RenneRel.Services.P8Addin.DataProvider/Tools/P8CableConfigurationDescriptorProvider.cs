@@ -13,7 +13,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
         /// <summary>
         /// Returns the translated descriptor object; serialization to XML happens in the caller.
         /// </summary>
-        public static CableConfigurationDescriptor GetCableConfigurationDescriptorBytes(string userId, string configurationId)
+        public static CableConfigurationDescriptor GetCableConfigurationDescriptor(string userId, string configurationId)
         {
             Guid userGuid = new Guid(userId);
 

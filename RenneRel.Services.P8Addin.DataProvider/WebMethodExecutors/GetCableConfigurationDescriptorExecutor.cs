@@ -24,10 +24,10 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
             EncryptedGetCableConfigurationDescriptorInfo encryptedInfo =
                 XmlStructureSerializer<EncryptedGetCableConfigurationDescriptorInfo>.Deserialize(encryptedXmlForGettingCableConfigurationDescriptorInfo);
 
-            GetCableConfigurationDescriptorInfo getP8MacroFileInfo =
+            GetCableConfigurationDescriptorInfo getCableConfigurationDescriptorInfo =
                 GetCableConfigurationDescriptorFactory.Decrypt(encryptedInfo, GetAsymmetricCryptor(Resources.PrivateCommunicationKey));
 
-            string userId = getP8MacroFileInfo.UserId;
+            string userId = getCableConfigurationDescriptorInfo.UserId;
 
             // Validity is checked before the configuration lookup, so an unvalidated user learns
             // nothing about configuration ids.
@@ -35,13 +35,13 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
 
             // Throws ArgumentException if the id is not one of this user's configurations or is
             // not generated. Unlike GetFile, nothing is recorded here.
-            CableConfigurationDescriptor plugConfigurationDescriptor =
-                P8CableConfigurationDescriptorProvider.GetCableConfigurationDescriptorBytes(userId, getP8MacroFileInfo.ConfigurationId);
+            CableConfigurationDescriptor cableConfigurationDescriptor =
+                P8CableConfigurationDescriptorProvider.GetCableConfigurationDescriptor(userId, getCableConfigurationDescriptorInfo.ConfigurationId);
 
-            var encryptor = GetSymmetricCryptor(getP8MacroFileInfo.Key, getP8MacroFileInfo.Iv);
+            var encryptor = GetSymmetricCryptor(getCableConfigurationDescriptorInfo.Key, getCableConfigurationDescriptorInfo.Iv);
 
             // Serialized to XML first; only the serialized form is encrypted.
-            return encryptor.Encrypt(XmlStructureSerializer<CableConfigurationDescriptor>.Serialize(plugConfigurationDescriptor));
+            return encryptor.Encrypt(XmlStructureSerializer<CableConfigurationDescriptor>.Serialize(cableConfigurationDescriptor));
         }
     }
 }

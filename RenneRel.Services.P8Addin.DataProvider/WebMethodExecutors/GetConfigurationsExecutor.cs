@@ -8,7 +8,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
 {
     internal class GetConfigurationsExecutor : P8AddinWebRequestExecutor<ConfigurationInfoWebContract[], string>
     {
-        public GetConfigurationsExecutor(string encryptedSessionId) : base(encryptedSessionId)
+        public GetConfigurationsExecutor(string encryptedUserId) : base(encryptedUserId)
         {
         }
 
@@ -21,8 +21,8 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
             if (encryptedUserId == null)
                 throw new ArgumentNullException("encryptedUserId");
 
-            IMessageCryptor aymmetricCryptor = GetAsymmetricCryptor(Resources.PrivateCommunicationKey);
-            string userId = aymmetricCryptor.DecryptToString(encryptedUserId);
+            IMessageCryptor asymmetricCryptor = GetAsymmetricCryptor(Resources.PrivateCommunicationKey);
+            string userId = asymmetricCryptor.DecryptToString(encryptedUserId);
 
             // Unknown or unvalidated users get an ArgumentException before any configuration is
             // listed.

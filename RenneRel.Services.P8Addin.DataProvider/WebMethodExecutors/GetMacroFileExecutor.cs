@@ -36,8 +36,8 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
             // is generated again.
             byte[] fileData = P8MacroFileProvider.GetFile(userId, getP8MacroFileInfo.FileName);
 
-            var encryptedFileData = GetSymmetricCryptor(getP8MacroFileInfo.Key, getP8MacroFileInfo.Iv);
-            return encryptedFileData.Encrypt(fileData);
+            var symmetricCryptor = GetSymmetricCryptor(getP8MacroFileInfo.Key, getP8MacroFileInfo.Iv);
+            return symmetricCryptor.Encrypt(fileData);
         }
     }
 }

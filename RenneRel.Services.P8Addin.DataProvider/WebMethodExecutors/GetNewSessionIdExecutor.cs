@@ -18,12 +18,12 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
     {
         #region Constructor
 
-        public GetNewSessionIdExecutor(byte[] encryptedP8AddinPublicKey):base(encryptedP8AddinPublicKey)
+        public GetNewSessionIdExecutor(byte[] encryptedXmlForGettingNewSessionId):base(encryptedXmlForGettingNewSessionId)
         {}
 
         #endregion
         
-        #region Overrides of WebMethodExecutor
+        #region Overrides of P8AddinWebRequestExecutor
 
         /// <summary>
         /// Order matters: deserialize, decrypt with the server's private key, check the user, and

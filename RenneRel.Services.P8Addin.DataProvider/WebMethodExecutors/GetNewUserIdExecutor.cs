@@ -16,19 +16,19 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
         /// </summary>
         protected override string Execute(string encryptedP8AddinPublicKey)
         {
-            IMessageCryptor aymmetricCryptor = GetAsymmetricCryptor(Resources.PrivateCommunicationKey);
-            byte[] p8AddinPublicKey = aymmetricCryptor.DecryptToBytes(encryptedP8AddinPublicKey);
+            IMessageCryptor asymmetricCryptor = GetAsymmetricCryptor(Resources.PrivateCommunicationKey);
+            byte[] p8AddinPublicKey = asymmetricCryptor.DecryptToBytes(encryptedP8AddinPublicKey);
 
             return getUserId(p8AddinPublicKey);
         }
 
         private static string getUserId(byte[] p8AddinPublicKey)
         {
-            IMessageCryptor aymmetricCryptor = GetAsymmetricCryptor(p8AddinPublicKey);
+            IMessageCryptor asymmetricCryptor = GetAsymmetricCryptor(p8AddinPublicKey);
             // Creates a new user row on every call. ValidateUserId later marks it validated.
             string userId = P8AddinUserIdProvider.GetNewUserId();
 
-            return aymmetricCryptor.Encrypt(userId);
+            return asymmetricCryptor.Encrypt(userId);
         }
     }
 }

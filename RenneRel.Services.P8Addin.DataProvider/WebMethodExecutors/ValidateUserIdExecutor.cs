@@ -18,8 +18,8 @@ namespace RenneRel.Services.P8Addin.DataProvider.WebMethodExecutors
             if (string.IsNullOrEmpty(encryptedUserId))
                 throw new ArgumentNullException("encryptedUserId");
 
-            IMessageCryptor aymmetricCryptor = GetAsymmetricCryptor(Resources.PrivateCommunicationKey);
-            string userId = aymmetricCryptor.DecryptToString(encryptedUserId);
+            IMessageCryptor asymmetricCryptor = GetAsymmetricCryptor(Resources.PrivateCommunicationKey);
+            string userId = asymmetricCryptor.DecryptToString(encryptedUserId);
 
             // The first call turns an unvalidated user into a validated one. Repeat calls return
             // the same hash without saving.

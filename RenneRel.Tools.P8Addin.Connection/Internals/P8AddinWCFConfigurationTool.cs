@@ -189,22 +189,22 @@ namespace RenneRel.Tools.P8Addin.Connection.Internals
             replaced.Abort();
         }
 
-        public void InitializeServiceClientCredentials(ClientCredentials serviceCredentionals)
+        public void InitializeServiceClientCredentials(ClientCredentials serviceCredentials)
         {
-            var defaultCredetionals = GetClientCredentials();
+            var defaultCredentials = GetClientCredentials();
             // The validation mode is copied from a fresh ClientCredentials, so
             // GetClientCredentials is the one place to change it.
-            serviceCredentionals.ServiceCertificate.Authentication.CertificateValidationMode = defaultCredetionals.ServiceCertificate.Authentication.CertificateValidationMode;
+            serviceCredentials.ServiceCertificate.Authentication.CertificateValidationMode = defaultCredentials.ServiceCertificate.Authentication.CertificateValidationMode;
 
             // Both certificates come from the local machine's personal store by subject name; a
             // missing certificate makes the call fail, so the process needs read access to that
             // store.
-            serviceCredentionals.ServiceCertificate.SetDefaultCertificate(
+            serviceCredentials.ServiceCertificate.SetDefaultCertificate(
                     StoreLocation.LocalMachine,
                    StoreName.My,
                    X509FindType.FindBySubjectDistinguishedName,
                     "CN=EldeRixAddinServer");
-            serviceCredentionals.ClientCertificate.SetCertificate(
+            serviceCredentials.ClientCertificate.SetCertificate(
                     StoreLocation.LocalMachine,
                    StoreName.My,
                    X509FindType.FindBySubjectDistinguishedName,

@@ -1,3 +1,5 @@
+using Quadato.Core.Api.P8;
+
 namespace Quadato.Core.Api.P8MacroConfig
 {
     /// <summary>
@@ -14,8 +16,8 @@ namespace Quadato.Core.Api.P8MacroConfig
         public Terminal[] RightTerminals { get; set; }
         public Bridge[] LeftBridges { get; set; }
         public Bridge[] RightBridges { get; set; }
-        public Quadato.Core.Api.P8.PlugArticle[] LeftPlug { get; set; }
-        public Quadato.Core.Api.P8.PlugArticle[] RightPlug { get; set; }
+        public PlugArticle[] LeftPlug { get; set; }
+        public PlugArticle[] RightPlug { get; set; }
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
 
         public PlugConfiguration2CableConfigurationDescriptor(PlugConfiguration plugConfiguration)
         {
-            Debug.Assert(!(plugConfiguration == null));
+            Debug.Assert(plugConfiguration != null);
             _plugConfiguration = plugConfiguration;
         }
 
@@ -71,7 +71,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
         public CableConfigurationDescriptor Translate()
         {
             PlugConfiguration2ConfigurationMacro plugConfiguration2ConfigurationMacro = new PlugConfiguration2ConfigurationMacro(_plugConfiguration);
-            Quadato.Core.Api.P8MacroConfig.ConfigurationMacro dataUsedByMacroGenerator = plugConfiguration2ConfigurationMacro.Translate();
+            ConfigurationMacro dataUsedByMacroGenerator = plugConfiguration2ConfigurationMacro.Translate();
 
             Dictionary<int, TerminalConnection> leftTerminals = new Dictionary<int, TerminalConnection>();
             Dictionary<int, TerminalConnection> rightTerminals = new Dictionary<int, TerminalConnection>();
@@ -150,7 +150,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
 
         }
 
-        private static void getDirectTerminalConnections(Quadato.Core.Api.P8MacroConfig.ConfigurationMacro dataUsedByMacroGenerator, IDictionary<int, TerminalConnection> leftTerminals, IDictionary<int, TerminalConnection> rightTerminals)
+        private static void getDirectTerminalConnections(ConfigurationMacro dataUsedByMacroGenerator, IDictionary<int, TerminalConnection> leftTerminals, IDictionary<int, TerminalConnection> rightTerminals)
         {
             // Every wire links each of its left terminals to each of its right terminals in both
             // directions; a wire with 2 left and 3 right terminals adds 6 names on the left and 6
@@ -179,7 +179,7 @@ namespace RenneRel.Services.P8Addin.DataProvider.Tools
             }
         }
 
-        private static void getTerminals(Quadato.Core.Api.P8MacroConfig.ConfigurationMacro dataUsedByMacroGenerator, IDictionary<int, TerminalConnection> leftTerminals, IDictionary<int, TerminalConnection> rightTerminals)
+        private static void getTerminals(ConfigurationMacro dataUsedByMacroGenerator, IDictionary<int, TerminalConnection> leftTerminals, IDictionary<int, TerminalConnection> rightTerminals)
         {
             // Only terminals referenced by a wire are collected, each index once; unwired
             // terminals never appear in the descriptor.
